@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class pop : MonoBehaviour
+{
+    public GameObject popdame;
+    bool ispop;
+    float delay;
+    Vector3 playerpos;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        delay += Time.deltaTime;
+        // Fires once, two seconds after the trigger is first entered, at the player's position
+        // then.
+        if(delay > 2 && ispop){
+            GameObject pop = Instantiate(popdame,playerpos,Quaternion.identity);
+            ispop = false;
+        }
+    }
+
+    void OnTriggerEnter(Collider other){
+        if(other.gameObject.tag == "player"){
+            ispop = true;
+            // The position is captured on entry, not tracked afterwards.
+            playerpos = other.transform.position;
+        }
+    }
+}
