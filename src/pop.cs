@@ -15,7 +15,9 @@ public class pop : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        delay += Time.deltaTime;
+        if(ispop){
+            delay += Time.deltaTime;
+        }
         // Fires once, two seconds after the trigger is first entered, at the player's position
         // then.
         if(delay > 2 && ispop){
@@ -25,7 +27,7 @@ public class pop : MonoBehaviour
     }
 
     void OnTriggerEnter(Collider other){
-        if(other.gameObject.tag == "player"){
+        if(other.gameObject.tag == "player" && delay == 0){
             ispop = true;
             // The position is captured on entry, not tracked afterwards.
             playerpos = other.transform.position;

@@ -219,6 +219,7 @@ public class JobTests
     public void TheBombBlastsWhereThePlayerEnteredAfter2sAndHurtsOnlyFrom04sTo05s()
     {
         Level();
+        Game.Step("150");
         Player.transform.position = new Vector3(0, 5.6f, 0);
         Game.Step("1");
         Game.Step("w 5");
@@ -232,6 +233,10 @@ public class JobTests
         Game.Step("15");
         Assert.False(blast.activeSelf);
         Assert.InRange(Bar(Player), 0.0094f, 0.0096f);
+        Player.transform.position = new Vector3(0, 0, 0);
+        Game.Step("1");
+        Player.transform.position = new Vector3(0, 5.6f, 0);
+        Game.Step("150");
         Assert.Single(Engine.objects, o => o.scripts.OfType<popdell>().Any());
     }
 }
