@@ -4,7 +4,7 @@ public class move : MonoBehaviour
 {
     public GameObject hitw;
     bool hited;
-    Vector3 flasepos;
+    Vector3 dashpos;
     int hit = 1;
     Vector3 backpos;
     // Start is called before the first frame update
@@ -66,25 +66,25 @@ public class move : MonoBehaviour
         //wasd
         if(Input.GetKey(KeyCode.W)){
             transform.position = transform.position+new Vector3(0,Time.deltaTime*3,0);
-            // flasepos is the dash target, 2 units ahead in the last pressed direction; with
+            // The dash target is 2 units ahead in the last pressed direction; with
             // several keys held the last check wins.
-            flasepos = transform.position+new Vector3(0,2,0); 
+            dashpos = transform.position+new Vector3(0,2,0); 
             hit = 1;
         }
         if(Input.GetKey(KeyCode.S)){
             transform.position = transform.position+new Vector3(0,-Time.deltaTime*3,0);
             hit = 2;
-            flasepos = transform.position+new Vector3(0,-2,0); 
+            dashpos = transform.position+new Vector3(0,-2,0); 
         }
         if(Input.GetKey(KeyCode.A)){
             transform.position = transform.position+new Vector3(-Time.deltaTime*3,0,0);
             hit = 3;
-            flasepos = transform.position+new Vector3(-2,0,0); 
+            dashpos = transform.position+new Vector3(-2,0,0); 
         }
         if(Input.GetKey(KeyCode.D)){
             transform.position = transform.position+new Vector3(Time.deltaTime*3,0,0);
             hit = 4;
-            flasepos = transform.position+new Vector3(2,0,0);
+            dashpos = transform.position+new Vector3(2,0,0);
         }
         delay += Time.deltaTime;
         // Attacks are limited to one per 0.2 seconds.
@@ -120,9 +120,9 @@ public class move : MonoBehaviour
         }
 
         if(Input.GetKeyDown(KeyCode.Space)){
-            // Dash jumps straight to flasepos, which is the origin until a move key has been
+            // Dash jumps straight to dashpos, which is the origin until a move key has been
             // pressed.
-            transform.position = flasepos;
+            transform.position = dashpos;
         }
         
     }
