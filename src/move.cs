@@ -5,7 +5,7 @@ public class move : MonoBehaviour
     public GameObject hitw;
     bool hited;
     Vector3 dashpos;
-    int hit = 1;
+    int hitdir = 1;
     Vector3 backpos;
     // Start is called before the first frame update
     float timer;
@@ -69,21 +69,21 @@ public class move : MonoBehaviour
             // The dash target is 2 units ahead in the last pressed direction; with
             // several keys held the last check wins.
             dashpos = transform.position+new Vector3(0,2,0); 
-            hit = 1;
+            hitdir = 1;
         }
         if(Input.GetKey(KeyCode.S)){
             transform.position = transform.position+new Vector3(0,-Time.deltaTime*3,0);
-            hit = 2;
+            hitdir = 2;
             dashpos = transform.position+new Vector3(0,-2,0); 
         }
         if(Input.GetKey(KeyCode.A)){
             transform.position = transform.position+new Vector3(-Time.deltaTime*3,0,0);
-            hit = 3;
+            hitdir = 3;
             dashpos = transform.position+new Vector3(-2,0,0); 
         }
         if(Input.GetKey(KeyCode.D)){
             transform.position = transform.position+new Vector3(Time.deltaTime*3,0,0);
-            hit = 4;
+            hitdir = 4;
             dashpos = transform.position+new Vector3(2,0,0);
         }
         delay += Time.deltaTime;
@@ -91,27 +91,26 @@ public class move : MonoBehaviour
         if(delay > 0.2 && Input.GetMouseButtonDown(0)){
             hited = true;
             delay = 0;
-            if(hit == 1 && hited){
-            // The local GameObject shadows the int field hit only inside this block.
+            if(hitdir == 1 && hited){
             GameObject hit = Instantiate(hitw, transform.position+new Vector3(0,1,0),Quaternion.identity);
             // Parenting makes the swing move with the player.
             hit.transform.SetParent(gameObject.transform);
             hited = false;
             }
 
-            if(hit == 2 && hited){
+            if(hitdir == 2 && hited){
             GameObject hit = Instantiate(hitw, transform.position+new Vector3(0,-1,0),Quaternion.identity);
             hit.transform.SetParent(gameObject.transform);
             hited = false;
             }
 
-            if(hit == 3 && hited){
+            if(hitdir == 3 && hited){
             GameObject hit = Instantiate(hitw, transform.position+new Vector3(-1,0,0),Quaternion.identity);
             hit.transform.SetParent(gameObject.transform);
             hited = false;
             }
 
-            if(hit == 4 && hited){
+            if(hitdir == 4 && hited){
             GameObject hit = Instantiate(hitw, transform.position+new Vector3(1,0,0),Quaternion.identity);
             hit.transform.SetParent(gameObject.transform);
             hited = false;
