@@ -17,13 +17,13 @@ public class move : MonoBehaviour
     /// </summary>
     public float sumbot = 5f;
     public int next;
-    bool isclick;
+    bool isclear;
     void Start()
     {
         PlayerPrefs.SetFloat("sumbot",sumbot);
-        issumbot = sumbot;
+        lastsumbot = sumbot;
     }
-    float issumbot;
+    float lastsumbot;
     float dame;
     float shide;
     float heal;
@@ -32,10 +32,10 @@ public class move : MonoBehaviour
     void Update()
     {
         heal = PlayerPrefs.GetFloat("heal");
-        // issumbot holds the last count seen; a drop means an enemy died, so health is restored by
+        // A count below the last one seen means an enemy died, so health is restored by
         // 0.0001 per heal point.
-        if(issumbot > sumbot){
-            issumbot = sumbot;
+        if(lastsumbot > sumbot){
+            lastsumbot = sumbot;
             gameObject.transform.GetChild(1).localScale += new Vector3(0.0001f * heal,0,0);
         }
         if(gameObject.transform.GetChild(1).localScale.x >= 0.01){
@@ -47,15 +47,15 @@ public class move : MonoBehaviour
         // Exact zero is reached once; setting -1 stops the upgrade panel and door reopening every
         // frame.
         if(sumbot == 0f){
-            isclick = true;
+            isclear = true;
             sumbot = -1f;
             PlayerPrefs.SetFloat("sumbot",sumbot);
 
         }
-        if(isclick){
+        if(isclear){
             up.SetActive(true);
             door.SetActive(true);
-            isclick = false;
+            isclear = false;
         }
         if(gameObject.transform.GetChild(1).localScale.x < 0){
             gameObject.SetActive(false);
