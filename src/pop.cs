@@ -21,7 +21,7 @@ public class pop : MonoBehaviour
         // Fires once, two seconds after the trigger is first entered, at the player's position
         // then.
         if(delay > 2 && ispop){
-            GameObject pop = Instantiate(popdame,playerpos,Quaternion.identity);
+            Instantiate(popdame,playerpos,Quaternion.identity);
             ispop = false;
         }
     }
