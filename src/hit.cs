@@ -20,8 +20,8 @@ public class hit : MonoBehaviour
         }
     }
 
-    void OnTriggerEnter(Collider collision){
-        if(collision.gameObject.tag == "bot"){
+    void OnTriggerEnter(Collider other){
+        if(other.gameObject.tag == "bot"){
             Debug.Log("Hitbot");
             // Retagging stops enemies counting this swing as a "hit" again.
             gameObject.tag="nohit";
